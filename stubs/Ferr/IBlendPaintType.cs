@@ -1,0 +1,5 @@
+// Ferr2D stand-in: the painter type that Gesture.cs names.
+namespace Ferr
+{
+    public interface IBlendPaintType { }
+}

@@ -1,0 +1,158 @@
+// Engine stand-in (UnityEngine): plain 2D physics. Bodies move by velocity and gravity, box colliders overlap
+// and send trigger and collision messages, and a moving body is kept out of static solid colliders.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        public float angularVelocity;
+        public bool isKinematic;
+        public float gravityScale = 1, mass = 1, drag, angularDrag = 0.05f;
+        public RigidbodyConstraints2D constraints;
+
+        public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime / mass;
+        public void AddRelativeForce(Vector2 force) => AddForce(transform.rotation * (Vector3)force);
+        public void AddTorque(float torque) => angularVelocity += torque * Time.fixedDeltaTime / mass;
+
+        internal void Move(float dt)
+        {
+            if (isKinematic) return;
+            velocity += Physics2D.gravity * gravityScale * dt;
+            velocity *= 1 / (1 + drag * dt);
+            angularVelocity *= 1 / (1 + angularDrag * dt);
+            Vector3 p = transform.position;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionX) == 0) p.x += velocity.x * dt; else velocity.x = 0;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionY) == 0) p.y += velocity.y * dt; else velocity.y = 0;
+            transform.position = p;
+            if ((constraints & RigidbodyConstraints2D.FreezeRotation) == 0 && angularVelocity != 0)
+                transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation;
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        internal virtual Vector2 Size => Vector2.one;
+
+        internal Rect Bounds()
+        {
+            Vector3 s = transform.lossyScale, c = transform.TransformPoint(offset);
+            float w = Mathf.Abs(Size.x * s.x), h = Mathf.Abs(Size.y * s.y);
+            return new Rect(c.x - w / 2, c.y - h / 2, w, h);
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        internal override Vector2 Size => size;
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider;
+        public GameObject gameObject => collider.gameObject;
+        public Rigidbody2D rigidbody => collider.attachedRigidbody;
+        public Transform transform => collider.transform;
+    }
+
+    public class HingeJoint2D : Behaviour
+    {
+        public Rigidbody2D connectedBody;
+    }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity = new Vector2(0, -9.81f);
+        internal static readonly HashSet<(Collider2D, Collider2D)> s_Ignored = new HashSet<(Collider2D, Collider2D)>();
+        static readonly Dictionary<(Collider2D, Collider2D), bool> s_Touching = new Dictionary<(Collider2D, Collider2D), bool>();
+        const float Contact = 0.01f;
+
+        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
+        {
+            if (ignore) { s_Ignored.Add((a, b)); s_Ignored.Add((b, a)); }
+            else { s_Ignored.Remove((a, b)); s_Ignored.Remove((b, a)); }
+        }
+
+        internal static void Step()
+        {
+            float dt = Time.fixedDeltaTime;
+            foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Move(dt);
+
+            List<Collider2D> colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
+            var body2 = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
+            foreach (Collider2D c in colliders)
+            {
+                Rigidbody2D rb = body2[c];
+                if (c.isTrigger || rb == null || rb.isKinematic) continue;
+                foreach (Collider2D wall in colliders)
+                    if (!wall.isTrigger && body2[wall] == null && !s_Ignored.Contains((c, wall))) PushOut(c, rb, wall);
+            }
+
+            var bounds = colliders.ToDictionary(c => c, c => c.Bounds());
+            var now = new Dictionary<(Collider2D, Collider2D), bool>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    if (body2[a] == null && body2[b] == null || body2[a] == body2[b] || s_Ignored.Contains((a, b))) continue;
+                    Rect ra = bounds[a], rb = bounds[b];
+                    if (ra.xMin > rb.xMax + Contact || rb.xMin > ra.xMax + Contact || ra.yMin > rb.yMax + Contact || rb.yMin > ra.yMax + Contact) continue;
+                    now[(a, b)] = a.isTrigger || b.isTrigger;
+                }
+            foreach (var pair in now)
+            {
+                bool entered = !s_Touching.TryGetValue(pair.Key, out bool wasTrigger) || wasTrigger != pair.Value;
+                Tell(pair.Key.Item1, pair.Key.Item2, pair.Value, entered ? "Enter2D" : "Stay2D");
+            }
+            foreach (var pair in s_Touching)
+                if (!now.TryGetValue(pair.Key, out bool isTrigger) || isTrigger != pair.Value)
+                    Tell(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit2D");
+            s_Touching.Clear();
+            foreach (var pair in now) s_Touching[pair.Key] = pair.Value;
+        }
+
+        static void Tell(Collider2D a, Collider2D b, bool trigger, string phase)
+        {
+            if (a.m_Destroyed || b.m_Destroyed) return;
+            if (trigger)
+            {
+                EngineLoop.Send(a.gameObject, "OnTrigger" + phase, b);
+                EngineLoop.Send(b.gameObject, "OnTrigger" + phase, a);
+            }
+            else if (phase != "Stay2D")
+            {
+                EngineLoop.Send(a.gameObject, "OnCollision" + phase, new Collision2D { collider = b });
+                EngineLoop.Send(b.gameObject, "OnCollision" + phase, new Collision2D { collider = a });
+            }
+        }
+
+        /// <summary>The one contact response: out along the shorter overlap, losing the speed on that axis.</summary>
+        static void PushOut(Collider2D c, Rigidbody2D rb, Collider2D wall)
+        {
+            Rect a = c.Bounds(), w = wall.Bounds();
+            float dx = System.Math.Min(a.xMax, w.xMax) - System.Math.Max(a.xMin, w.xMin);
+            float dy = System.Math.Min(a.yMax, w.yMax) - System.Math.Max(a.yMin, w.yMin);
+            if (dx <= 0 || dy <= 0) return;
+            Vector3 p = rb.transform.position;
+            if (dx < dy)
+            {
+                p.x += a.xMin + a.width / 2 < w.xMin + w.width / 2 ? -dx : dx;
+                rb.velocity.x = 0;
+            }
+            else
+            {
+                p.y += a.yMin + a.height / 2 < w.yMin + w.height / 2 ? -dy : dy;
+                rb.velocity.y = 0;
+            }
+            rb.transform.position = p;
+        }
+    }
+}
