@@ -31,7 +31,7 @@ public class Cage_PurpleOrCyan : MonoBehaviour {
 			if (!isDown)
 				return;
 
-			if(_TRC._ControlMode != T_RexControl.ControlMode.Active)
+			if(_TRC._ControlMode != T_RexControl.ControlMode.PlayerControl)
 				return;
 
 			App.MgrAudio.Play("click_touch_cartoon", false, 1f, 1f);

@@ -28,7 +28,7 @@ public class Cage_Yellow : MonoBehaviour {
 			if (!isDown)
 				return;
 			
-			if(_TRC._ControlMode != T_RexControl.ControlMode.Active)
+			if(_TRC._ControlMode != T_RexControl.ControlMode.PlayerControl)
 				return;
 			
 			App.MgrAudio.Play("click_touch_cartoon", false, 1f, 1f);
