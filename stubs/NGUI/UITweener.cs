@@ -99,32 +99,33 @@ public abstract class UITweener : MonoBehaviour
     }
 }
 
-public class TweenPosition : UITweener
+/// <summary>A tween of a vector between from and to.</summary>
+public abstract class TweenVector : UITweener
 {
     public Vector3 from, to;
-    public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+    public abstract Vector3 value { get; set; }
     protected override void OnUpdate(float f, bool isFinished) => value = from * (1 - f) + to * f;
-    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+
+    protected static T Begin<T>(GameObject go, float duration, Vector3 target) where T : TweenVector, new()
     {
-        TweenPosition comp = Begin<TweenPosition>(go, duration);
+        T comp = Begin<T>(go, duration);
         comp.from = comp.value;
-        comp.to = pos;
+        comp.to = target;
         return Snap(comp, duration);
     }
 }
 
-public class TweenScale : UITweener
+public class TweenPosition : TweenVector
 {
-    public Vector3 from = Vector3.one, to = Vector3.one;
-    public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
-    protected override void OnUpdate(float f, bool isFinished) => value = from * (1 - f) + to * f;
-    public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
-    {
-        TweenScale comp = Begin<TweenScale>(go, duration);
-        comp.from = comp.value;
-        comp.to = scale;
-        return Snap(comp, duration);
-    }
+    public override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) => Begin<TweenPosition>(go, duration, pos);
+}
+
+public class TweenScale : TweenVector
+{
+    public TweenScale() { from = to = Vector3.one; }
+    public override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+    public static TweenScale Begin(GameObject go, float duration, Vector3 scale) => Begin<TweenScale>(go, duration, scale);
 }
 
 /// <summary>Rotation tweens through Euler angles: from and to are angles.</summary>
