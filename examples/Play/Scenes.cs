@@ -277,6 +277,8 @@ public static class Scenes
         offline._Close = Box("NoNetworkClose", offline.gameObject, 8, 4, 1, 1, false, "UI");
         offline._Chinese = Obj("NoNetworkChinese", offline.gameObject);
         offline._English = Obj("NoNetworkEnglish", offline.gameObject);
+        offline._Chinese.SetActive(false);
+        offline._English.SetActive(false);
         Resources.Register("Prefab/NoNetwork", offline.gameObject);
     }
 

@@ -73,7 +73,6 @@ public class UnlockTests : Game
         bool cancelled = false;
         App.MgrPrefab.CreateNoNetwork(UnlockView.CloseMode.Cancel, () => cancelled = true);
         view = One<NoNetwork>();
-        view._Chinese.SetActive(false);
         EngineLoop.Frame();
         Assert.True(view._Chinese.activeSelf && !view._English.activeSelf);
         Assert.True(App.MgrScene._Lock);
