@@ -15,8 +15,6 @@ public abstract class UITweener : MonoBehaviour
 
     float m_Factor, m_Direction = 1, m_StartAt = -1;
 
-    public float tweenFactor { get { return m_Factor; } set { m_Factor = Mathf.Clamp01(value); } }
-
     void OnEnable() { m_StartAt = -1; }
 
     void Update()

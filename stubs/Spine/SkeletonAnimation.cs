@@ -8,7 +8,6 @@ namespace Spine
     public class TrackEntry
     {
         public string AnimationName { get; internal set; }
-        public bool Loop { get; internal set; }
         internal float m_Time, m_Delay;
     }
 
@@ -23,18 +22,16 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             m_Queue.Clear();
-            return Begin(new TrackEntry { AnimationName = animationName, Loop = loop });
+            return Begin(new TrackEntry { AnimationName = animationName });
         }
 
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            var entry = new TrackEntry { AnimationName = animationName, Loop = loop, m_Delay = delay };
+            var entry = new TrackEntry { AnimationName = animationName, m_Delay = delay };
             if (m_Current == null) return Begin(entry);
             m_Queue.Enqueue(entry);
             return entry;
         }
-
-        public TrackEntry GetCurrent(int trackIndex) => m_Current;
 
         internal void Update(float delta)
         {

@@ -58,8 +58,8 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; set; }
+        public int height { get; set; }
     }
     public class Texture2D : Texture
     {
@@ -97,11 +97,9 @@ namespace UnityEngine
         Vector3[] m_Positions = new Vector3[0];
         public float startWidth, endWidth;
         public Color startColor = Color.white, endColor = Color.white;
-        public int positionCount => m_Positions.Length;
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public void SetVertexCount(int count) => Array.Resize(ref m_Positions, count);
         public void SetPosition(int index, Vector3 position) => m_Positions[index] = position;
-        public Vector3 GetPosition(int index) => m_Positions[index];
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 

@@ -221,14 +221,11 @@ namespace UnityEngine
             return EngineLoop.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) => EngineLoop.s_Coroutines.RemoveAll(c => c.m_Owner == this && c.m_Name == methodName);
-        public void StopAllCoroutines() => EngineLoop.s_Coroutines.RemoveAll(c => c.m_Owner == this);
 
         public void Invoke(string methodName, float time) => EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_Method = methodName, m_Due = Time.time + time, m_Rate = -1 });
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             EngineLoop.s_Invokes.Add(new EngineLoop.Invocation { m_Owner = this, m_Method = methodName, m_Due = Time.time + time, m_Rate = repeatRate });
-        public void CancelInvoke() => EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this);
         public void CancelInvoke(string methodName) => EngineLoop.s_Invokes.RemoveAll(i => i.m_Owner == this && i.m_Method == methodName);
-        public bool IsInvoking(string methodName) => EngineLoop.s_Invokes.Any(i => i.m_Owner == this && i.m_Method == methodName);
     }
 
     public class Transform : Component, IEnumerable

@@ -7,12 +7,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
+    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
     public enum SystemLanguage { Chinese = 6, English = 10, Unknown = 42, ChineseSimplified = 40, ChineseTraditional = 41 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0 }
 
     public static class Time
     {
@@ -31,7 +31,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        static bool s_Held, s_Pressed, s_Released, s_Down, s_Up;
+        static bool s_Pressed, s_Released, s_Down, s_Up;
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
         static bool s_KeyDown;
@@ -39,14 +39,13 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; private set; }
         public static bool anyKeyDown => s_Down || s_KeyDown;
         public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
-        public static bool GetMouseButton(int button) => s_Held;
         public static bool GetMouseButtonDown(int button) => s_Down;
         public static bool GetMouseButtonUp(int button) => s_Up;
 
         /// <summary>Host-side: a finger touches the screen at this point, from the next frame.</summary>
-        public static void Touch(Vector2 screenPoint) { mousePosition = screenPoint; s_Held = s_Pressed = true; }
+        public static void Touch(Vector2 screenPoint) { mousePosition = screenPoint; s_Pressed = true; }
         /// <summary>Host-side: the finger leaves the screen, from the next frame.</summary>
-        public static void Release() { s_Held = false; s_Released = true; }
+        public static void Release() { s_Released = true; }
         /// <summary>Host-side: a key goes down (or up) from the next frame.</summary>
         public static void Key(KeyCode key, bool down)
         {
@@ -58,12 +57,11 @@ namespace UnityEngine
             s_Down = s_Pressed; s_Up = s_Released; s_Pressed = s_Released = false;
             s_KeyDown = s_KeysPressed.Count > 0; s_KeysPressed.Clear();
         }
-        internal static void Clear() { s_Held = s_Pressed = s_Released = s_Down = s_Up = s_KeyDown = false; s_Keys.Clear(); s_KeysPressed.Clear(); }
+        internal static void Clear() { s_Pressed = s_Released = s_Down = s_Up = s_KeyDown = false; s_Keys.Clear(); s_KeysPressed.Clear(); }
     }
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
 
         public static Camera main => EngineLoop.s_Objects.Where(g => g.activeInHierarchy && g.tag == "MainCamera")
@@ -180,7 +178,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
