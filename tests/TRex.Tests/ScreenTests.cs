@@ -145,6 +145,18 @@ public class ScreenTests : Game
         Assert.Empty(EngineLoop.Errors);
     }
 
+    // Detection: on a notched screen the home button (at x 96 px otherwise) is moved inside the safe area.
+    [Fact]
+    public void NotchedScreenMovesHomeInsideSafeArea()
+    {
+        Screen.safeArea = new Rect(132, 0, 1656, 1080);
+        Home notched = Scenes.Home(Scenes.Camera(null), "title");
+        Run(0.1f);
+        Vector3 p = Camera.main.WorldToScreenPoint(notched.transform.position);
+        Assert.Equal(132, p.x, 1);
+        Assert.Equal(972, p.y, 1);
+    }
+
     [Fact]
     public void BackKeyLoadsTitleFromLevelAndQuitsFromTitle()
     {
