@@ -38,8 +38,7 @@ public static class Program
                     Scenes.Release();
                     break;
                 case "touch":
-                    Input.Touch(new Vector2(float.Parse(word[1], CultureInfo.InvariantCulture), float.Parse(word[2], CultureInfo.InvariantCulture)));
-                    EngineLoop.Frame();
+                    Scenes.Touch(new Vector2(float.Parse(word[1], CultureInfo.InvariantCulture), float.Parse(word[2], CultureInfo.InvariantCulture)));
                     break;
                 case "key":
                     Input.Key(KeyCode.Escape, true);

@@ -292,12 +292,15 @@ public static class Scenes
 
     // ---- the finger ----
 
-    /// <summary>Touches the screen where the object is, for one frame, and keeps the finger down.</summary>
-    public static void Hold(GameObject go)
+    /// <summary>Touches the screen at this point, for one frame, and keeps the finger down.</summary>
+    public static void Touch(Vector2 screenPoint)
     {
-        Input.Touch(UnityEngine.Camera.main.WorldToScreenPoint(go.transform.position));
+        Input.Touch(screenPoint);
         EngineLoop.Frame();
     }
+
+    /// <summary>Touches the screen where the object is and keeps the finger down.</summary>
+    public static void Hold(GameObject go) => Touch(UnityEngine.Camera.main.WorldToScreenPoint(go.transform.position));
 
     public static void Release()
     {

@@ -55,7 +55,7 @@ public class CageTests : Game
     static void BreakIce(T_RexControl rex, DinosaurAI dino, GameObject[] ices, GuideButton g, bool button)
     {
         if (button) Tap(g.gameObject);
-        else { Input.Touch(new Vector2(1500, 540)); Release(); }
+        else { Scenes.Touch(new Vector2(1500, 540)); Release(); }
         Run(2);
         Assert.Equal(MoveMode.Dash, rex._MoveMode);
         Run(1.5f);

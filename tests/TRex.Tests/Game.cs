@@ -45,9 +45,6 @@ public abstract class Game
     protected static bool Traced(string line) => EngineLoop.Log.Contains(line);
 
     /// <summary>Touches the screen beside the object and keeps the finger down.</summary>
-    protected static void TouchBeside(GameObject go, float dx)
-    {
-        Input.Touch(Camera.main.WorldToScreenPoint(go.transform.position + new Vector3(dx, 0, 0)));
-        EngineLoop.Frame();
-    }
+    protected static void TouchBeside(GameObject go, float dx) =>
+        Scenes.Touch(Camera.main.WorldToScreenPoint(go.transform.position + new Vector3(dx, 0, 0)));
 }
