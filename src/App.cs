@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 全局入口：管理器都是一个 "App" 物体上的组件，第一次使用时创建，切换场景时保留。
+/// 全局入口：管理器都是一个 "App" 物体上的组件，第一次使用时创建，属于当前场景：切换场景时随场景销毁（音效也随之停止），下次使用时重新创建。
 /// </summary>
 public static class App
 {
@@ -24,7 +24,6 @@ public static class App
         if (m_App == null)
         {
             m_App = new GameObject("App");
-            Object.DontDestroyOnLoad(m_App);
         }
         T mgr = m_App.GetComponent<T>();
         if (mgr == null)

@@ -35,9 +35,10 @@ public class ScreenTests : Game
 
     static T One<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-    static AdView OpenAdList()
+    static AdView OpenAdList(ExportType export = ExportType.GoogleFree)
     {
         Load("title");
+        App.MgrConfig._ExportType = export;
         Run(0.3f);
         Tap("AdPicture");
         Run(0.1f);
@@ -123,6 +124,23 @@ public class ScreenTests : Game
     }
 
     [Fact]
+    public void EachSceneMusicEndsWithItsSceneAndTitleMusicStartsAgainOnReturn()
+    {
+        static string[] Music() => UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.loop && a.isPlaying).Select(a => a.clip.name).ToArray();
+        Load("title");
+        Run(3.5f);
+        Tap("Button");
+        Run(1.3f);
+        Assert.Equal(new[] { "funny-story_loop9" }, Music());
+        Tap("Stage3");
+        Run(1.3f);
+        Assert.Equal(new[] { "156_loop15_funny-story_0025" }, Music());
+        Load("title");
+        Assert.Equal(new[] { "funny-story_loop12" }, Music());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void HomeFirstTapUnlocksForTwoSecondsAndSecondTapLoadsNextLevel()
     {
         Home home = Scenes.Home(Scenes.Camera(null), "title");
@@ -174,12 +192,12 @@ public class ScreenTests : Game
     [Fact]
     public void RateSignShowsFromThirdOpeningAndTapOpensExportRateUrlThroughGate()
     {
-        App.MgrConfig._ExportType = ExportType.HuaWeiPaid;
         for (int i = 1; i <= 3; i++)
         {
             Load("title");
             Assert.Equal(i == 3, One<Rate>().OK.activeSelf);
         }
+        App.MgrConfig._ExportType = ExportType.HuaWeiPaid;
         Rate rate = One<Rate>();
         Assert.True(rate._English.activeSelf && !rate._Chinese.activeSelf);
         Run(5.1f);
@@ -233,8 +251,7 @@ public class ScreenTests : Game
         Tap("AdClose");
         Assert.True(view == null);
 
-        App.MgrConfig._ExportType = ExportType.AmazonFree;
-        view = OpenAdList();
+        view = OpenAdList(ExportType.AmazonFree);
         Transform item = view._MoveView.transform.Cast<Transform>().Single();
         Assert.Equal(Vector3.zero, item.localPosition);
         Assert.EndsWith("AppTwo_Big_En.jpg", item.GetComponent<UITexture>().mainTexture.name);
