@@ -1,5 +1,6 @@
 // Engine stand-in (UnityEngine): plain 2D physics. Bodies move by velocity and gravity, box colliders overlap
-// and send trigger and collision messages, and a moving body is kept out of static solid colliders.
+// and send trigger and collision messages, a moving body is kept out of solid colliders, slowed when it rests on
+// one, and held by its hinge joint.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -66,6 +67,30 @@ namespace UnityEngine
     public class HingeJoint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
+        bool m_Started;
+        Vector2 m_Anchor;
+        float m_Length;
+
+        /// <summary>Pulls the two ends back to the distance they had when the joint started; their speeds along the link become one.</summary>
+        internal void Hold()
+        {
+            Rigidbody2D a = GetComponent<Rigidbody2D>(), b = connectedBody;
+            if (!m_Started)
+            {
+                m_Started = true;
+                m_Anchor = transform.position;
+                m_Length = b != null ? ((Vector2)(transform.position - b.transform.position)).magnitude : 0;
+            }
+            bool aFree = a != null && !a.isKinematic, bFree = b != null && !b.isKinematic;
+            Vector2 d = (Vector2)transform.position - (b != null ? (Vector2)b.transform.position : m_Anchor);
+            if (!aFree && !bFree || d.magnitude < 1e-6f) return;
+            Vector2 n = d / d.magnitude;
+            float share = !bFree ? 1 : !aFree ? 0 : b.mass / (a.mass + b.mass), stretch = d.magnitude - m_Length;
+            float va = aFree ? a.velocity.x * n.x + a.velocity.y * n.y : 0, vb = bFree ? b.velocity.x * n.x + b.velocity.y * n.y : 0;
+            float v = aFree && bFree ? (a.mass * va + b.mass * vb) / (a.mass + b.mass) : 0;
+            if (aFree) { a.transform.position -= (Vector3)(n * stretch * share); a.velocity += n * (v - va); }
+            if (bFree) { b.transform.position += (Vector3)(n * stretch * (1 - share)); b.velocity += n * (v - vb); }
+        }
     }
 
     public static class Physics2D
@@ -85,15 +110,29 @@ namespace UnityEngine
         {
             float dt = Time.fixedDeltaTime;
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>()) body.Move(dt);
+            foreach (HingeJoint2D joint in Object.FindObjectsOfType<HingeJoint2D>()) if (joint.enabled) joint.Hold();
 
             List<Collider2D> colliders = Object.FindObjectsOfType<Collider2D>().Where(c => c.enabled).ToList();
             var body2 = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
-            foreach (Collider2D c in colliders)
+            var resting = new HashSet<Rigidbody2D>();
+            for (int i = 0; i < colliders.Count; i++)
             {
+                Collider2D c = colliders[i];
                 Rigidbody2D rb = body2[c];
                 if (c.isTrigger || rb == null || rb.isKinematic) continue;
-                foreach (Collider2D wall in colliders)
-                    if (!wall.isTrigger && body2[wall] == null && !s_Ignored.Contains((c, wall))) PushOut(c, rb, wall);
+                for (int j = 0; j < colliders.Count; j++)
+                {
+                    Collider2D wall = colliders[j];
+                    Rigidbody2D other = body2[wall];
+                    if (wall.isTrigger || other == rb || s_Ignored.Contains((c, wall))) continue;
+                    if (other == null || other.isKinematic) PushOut(c, rb, wall, null, resting);
+                    else if (j > i) PushOut(c, rb, wall, other, resting);
+                }
+            }
+            foreach (Rigidbody2D rb in resting)
+            {
+                if ((rb.constraints & RigidbodyConstraints2D.FreezeRotation) == 0) rb.velocity.x *= 1 / (1 + rb.angularDrag * dt);
+                else rb.velocity.x -= System.Math.Sign(rb.velocity.x) * System.Math.Min(System.Math.Abs(rb.velocity.x), 0.4f * gravity.magnitude * rb.gravityScale * dt);
             }
 
             var bounds = colliders.ToDictionary(c => c, c => c.Bounds());
@@ -121,7 +160,7 @@ namespace UnityEngine
 
         static void Tell(Collider2D a, Collider2D b, bool trigger, string phase)
         {
-            if (a.m_Destroyed || b.m_Destroyed) return;
+            if (a.m_Destroyed || b.m_Destroyed || phase != "Exit2D" && !(Live(a) && Live(b))) return;
             if (trigger)
             {
                 EngineLoop.Send(a.gameObject, "OnTrigger" + phase, b);
@@ -134,25 +173,46 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The one contact response: out along the shorter overlap, losing the speed on that axis.</summary>
-        static void PushOut(Collider2D c, Rigidbody2D rb, Collider2D wall)
+        /// <summary>A collider turned off, deactivated or destroyed by an earlier message of this step hears no more enters or stays.</summary>
+        static bool Live(Collider2D c)
+        {
+            if (!c.enabled || !c.gameObject.activeInHierarchy) return false;
+            foreach (var d in EngineLoop.s_Destroys)
+                if (d.time <= Time.time + 1e-4f)
+                    for (Transform t = c.transform; !(t is null); t = t.parent)
+                        if (ReferenceEquals(d.obj, c) || ReferenceEquals(d.obj, t.gameObject)) return false;
+            return true;
+        }
+
+        /// <summary>
+        /// Moves the body out of the wall along the shorter overlap, losing its speed on that axis; with another dynamic
+        /// body, both move in inverse proportion to their masses and take their shared speed. A body pushed up rests.
+        /// </summary>
+        static void PushOut(Collider2D c, Rigidbody2D rb, Collider2D wall, Rigidbody2D other, HashSet<Rigidbody2D> resting)
         {
             Rect a = c.Bounds(), w = wall.Bounds();
             float dx = System.Math.Min(a.xMax, w.xMax) - System.Math.Max(a.xMin, w.xMin);
             float dy = System.Math.Min(a.yMax, w.yMax) - System.Math.Max(a.yMin, w.yMin);
             if (dx <= 0 || dy <= 0) return;
-            Vector3 p = rb.transform.position;
+            float share = other == null ? 1 : other.mass / (rb.mass + other.mass);
+            Vector2 move, v = rb.velocity, ov = other == null ? Vector2.zero : other.velocity;
+            float Shared(float mine, float its) => other == null ? 0 : (rb.mass * mine + other.mass * its) / (rb.mass + other.mass);
             if (dx < dy)
             {
-                p.x += a.xMin + a.width / 2 < w.xMin + w.width / 2 ? -dx : dx;
-                rb.velocity.x = 0;
+                move = new Vector2(a.xMin + a.width / 2 < w.xMin + w.width / 2 ? -dx : dx, 0);
+                v.x = ov.x = Shared(v.x, ov.x);
             }
             else
             {
-                p.y += a.yMin + a.height / 2 < w.yMin + w.height / 2 ? -dy : dy;
-                rb.velocity.y = 0;
+                move = new Vector2(0, a.yMin + a.height / 2 < w.yMin + w.height / 2 ? -dy : dy);
+                v.y = ov.y = Shared(v.y, ov.y);
+                if (move.y > 0) resting.Add(rb); else if (other != null) resting.Add(other);
             }
-            rb.transform.position = p;
+            rb.transform.position += (Vector3)(move * share);
+            rb.velocity = v;
+            if (other == null) return;
+            other.transform.position -= (Vector3)(move * (1 - share));
+            other.velocity = ov;
         }
     }
 }

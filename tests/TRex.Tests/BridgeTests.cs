@@ -235,31 +235,35 @@ public class BridgeTests : Game
     }
 
     [Fact]
-    public void MacadamBridgeStonesCrumbleOneByOneWhileDinosaurRuns()
+    public void MacadamBridgeCarriesRunningDinosaurOverGapThenStonesCrumbleOneByOne()
     {
         T_RexControl rex = Scenes.Stage(0);
+        Find("Di").transform.position = new Vector3(-198, -1, 0);
+        Scenes.Box("Di", null, 208, -1, 400, 2, false, "Terrain");
+        Scenes.Box("PitFloor", null, 5, -5, 6, 2, false, "Terrain");
         var mb = Scenes.Box("Macadam", null, 0, 1, 1, 2, true).AddComponent<MacadamBridge>();
-        mb.mdStone = new Macadam[2];
-        var s = new GameObject[2];
-        for (int i = 0; i < 2; i++)
+        mb.mdStone = new Macadam[3];
+        var s = new GameObject[3];
+        for (int i = 0; i < 3; i++)
         {
-            s[i] = Scenes.Box("Stone" + i, null, 3 + i, 3, 1, 1);
+            s[i] = Scenes.Box("Stone" + i, null, 3 + 2 * i, -0.5f, 1.9f, 1);
             s[i].AddComponent<Rigidbody2D>().isKinematic = true;
             mb.mdStone[i] = new Macadam { stone = s[i] };
         }
         Run(0.1f);
         Assert.Equal(M.SystemControl, rex._ControlMode);
         Assert.Equal(T_RexControl.PlayerState.Moving, rex._PlayerState);
-        Run(1);
+        Run(1.1f);
+        Assert.True(rex.transform.position.x > 8);
+        Assert.Equal(0, rex.transform.position.y, 2);
         Assert.Equal(0.95f, s[0].transform.localScale.x, 3);
         Assert.True(s[0].GetComponent<Collider2D>().isTrigger);
-        Assert.True(s[0].activeSelf && s[0].transform.position.y < 3);
+        Assert.True(s[0].activeSelf && s[0].transform.position.y < -0.5f);
         Assert.Equal(0.95f, s[1].transform.localScale.x, 3);
         Assert.True(s[1].GetComponent<Rigidbody2D>().isKinematic);
-        Assert.True(rex.transform.position.x > 6);
-        Run(1.5f);
-        Assert.False(s[0].activeSelf || s[1].activeSelf);
         Run(1.8f);
+        Assert.False(s[0].activeSelf || s[1].activeSelf || s[2].activeSelf);
+        Run(1.4f);
         Assert.Equal(M.SystemControl, rex._ControlMode);
         Run(0.2f);
         Assert.Equal(M.PlayerControl, rex._ControlMode);

@@ -127,47 +127,55 @@ public class PropTests : Game
     }
 
     [Fact]
-    public void RaptorComesRoarsIsRoaredAtFleesThenCameraControlMeatReturn()
+    public void RaptorComesSniffsRoarsBesideTheStoppedDinosaurFleesThenCameraControlMeatReturn()
     {
-        var battle = Trig("Battle", 0).AddComponent<BattleToVct>();
-        Meat meat = battle._meat = Scenes.Meat(10);
+        var battle = Trig("Battle", 5).AddComponent<BattleToVct>();
+        Meat meat = battle._meat = Scenes.Meat(17);
         Col(meat.m_Meat).enabled = false;
-        var v = battle._velociraptor = Scenes.Box("Raptor", null, 30, 1.2f, 3, 2.4f).AddComponent<Velociraptor>();
-        Rb(v.gameObject);
+        var v = battle._velociraptor = Scenes.Box("Raptor", null, 40, 1.2f, 3, 2.4f).AddComponent<Velociraptor>();
+        Rigidbody2D rv = Rb(v.gameObject);
+        rv.gravityScale = 2;
+        rv.constraints = RigidbodyConstraints2D.FreezeRotation;
         v._sA = Scenes.Skeleton(v.gameObject, true);
         v.gameObject.SetActive(false);
         Transform cam = Camera.main.transform;
-        Run(3.5f);
-        Assert.Equal(14.5f, cam.position.x, 2);
-        Assert.Equal(C.LoseControl, rex._ControlMode);
-        Await("Spine T-Rex: zhandouhoujiao");
-        Assert.True(Traced("Spine Raptor: ditouwen") && Traced("Spine Raptor: zhandouhoujiao") && Traced("Audio play raptor_roar"));
-        RunUntil(() => R(v).velocity.x > 0);
-        Heard("tyrannosaurus_roar_1");
         var follow = cam.GetComponent<FollowTarget>();
-        RunUntil(() => cam.position.x < 2);
+        Walk(5);
+        RunUntil(() => rex._ControlMode == C.LoseControl);
+        Scenes.Release();
+        Run(2.5f);
+        float x = X;
         Assert.False(follow.isFollow);
-        RunUntil(() => follow.isFollow, 1);
-        Assert.Equal(1, cam.position.x);
+        Await("Spine Raptor: ditouwen");
+        Await("Audio play raptor_roar");
+        Assert.Equal(x, X);
+        Assert.InRange(v.transform.position.x - x, 4, 9);
+        Await("Spine T-Rex: zhandouhoujiao");
+        RunUntil(() => rv.velocity.x > 0);
+        Heard("tyrannosaurus_roar_1");
+        Assert.Equal(x, X);
+        RunUntil(() => follow.isFollow, 12);
+        Assert.Equal(x + 1, cam.position.x, 3);
         Assert.False(v.gameObject.activeSelf || battle.gameObject.activeSelf);
         Assert.Equal(C.PlayerControl, rex._ControlMode);
         Assert.True(Col(meat.m_Meat).enabled);
         Assert.Empty(EngineLoop.Errors);
     }
 
+    /// <summary>A balloon that pulls up on its chain: each link hangs on the next, the last on the balloon, the first is anchored.</summary>
     static Balloon Bal(BalloonMost most, float x)
     {
         GameObject g = Scenes.Obj("Group" + x, most.gameObject);
         var b = Scenes.Box("Balloon" + x, g, x, 5, 1, 1, false, "PressGameObject").AddComponent<Balloon>();
-        Rb(b.gameObject).gravityScale = 0;
+        Rb(b.gameObject).gravityScale = -5;
         b.m_Trigger = Scenes.Box("String" + x, b.gameObject, 0, -3, 1.5f, 2, true);
         b.m_Sprite = Scenes.Box("Skin" + x, b.gameObject, 0, 0, 1.2f, 1.2f);
         b.m_Sprite.AddComponent<SpriteRenderer>();
         b.m_Sprite.AddComponent<Animator>().enabled = false;
         b.rope = Scenes.Obj("Rope" + x, g).AddComponent<MyRope>();
         b.rope.gameObject.AddComponent<LineRenderer>();
-        for (int i = 0; i < 3; i++) Rb(Scenes.Obj("Link" + i, b.rope.gameObject, x, 4 - i), true);
-        b.rope.transform.GetChild(2).gameObject.AddComponent<HingeJoint2D>();
+        Rigidbody2D[] links = new[] { 0, 1, 2 }.Select(i => Rb(Scenes.Obj("Link" + i, b.rope.gameObject, x, 1 + i), i == 0)).ToArray();
+        for (int i = 0; i < 3; i++) links[i].gameObject.AddComponent<HingeJoint2D>().connectedBody = i < 2 ? links[i + 1] : R(b);
         g.SetActive(false);
         return b;
     }
@@ -180,8 +188,9 @@ public class PropTests : Game
         Balloon a = Bal(most, 5), c = Bal(most, 12);
         GameObject ga = a.transform.parent.gameObject, gc = c.transform.parent.gameObject;
         most.balloons = new[] { ga, gc };
-        Run(0.1f);
+        Run(1.5f);
         Assert.True(ga.activeSelf && gc.activeSelf);
+        Assert.InRange(c.transform.position.y, 5, 5.3f);
         Tap(a.gameObject);
         Heard("ballon_break");
         Assert.True(a.m_Sprite.GetComponent<Animator>().enabled);
@@ -190,9 +199,13 @@ public class PropTests : Game
         Assert.InRange(a.rope.GetComponent<LineRenderer>().startColor.a, 0.1f, 0.9f);
         Run(0.8f);
         Assert.True(a.rope == null);
+        Assert.InRange(c.transform.position.y, 5, 5.3f);
+        Assert.InRange(c.rope.chains[2].position.y, 3, 3.2f);
         Walk(5);
         Await("Audio play balloon_fly");
         Assert.False(R(c.rope.chains[0]).isKinematic);
+        Run(1);
+        Assert.True(c.transform.position.y > 6 && c.rope.chains[0].position.y > 2);
         Run(10);
         Assert.True(gc == null);
         Assert.Empty(EngineLoop.Errors);
@@ -230,13 +243,16 @@ public class PropTests : Game
     {
         GameObject block = Scenes.Box("RoadBlock", null, 5, 0.5f, 1, 1);
         Rigidbody2D rb = Rb(block);
+        rb.angularDrag = 10;
         block.AddComponent<SpriteRenderer>();
         block.AddComponent<RoadBlock>();
         Walk(5);
         RunUntil(() => rb.velocity.x > 0);
-        RunUntil(() => X > 9);
-        Assert.True(Col(block).enabled);
+        Heard("bone_touch");
         Walk(-5);
+        Run(0.5f);
+        Assert.True(Col(block).enabled);
+        Walk(5);
         RunUntil(() => !Col(block).enabled);
         Run(3.05f);
         Assert.True(block == null);
@@ -256,52 +272,64 @@ public class PropTests : Game
     }
 
     [Fact]
-    public void StoneSoundsOnGroundOnceAndInWaterSnowballGrowsRolling()
+    public void StoneSoundsOnGroundAndInWaterSnowballPushedGrowsRolling()
     {
-        GameObject stone = Scenes.Box("Stone", null, 5, 3, 1, 1);
-        Rigidbody2D rs = Rb(stone);
+        GameObject stone = Scenes.Box("Stone", null, -10, 3, 1, 1);
+        Rb(stone);
         var sr = stone.AddComponent<SpriteRenderer>();
         stone.AddComponent<RollStone>();
-        Scenes.Box("Pool", null, 12, 0.5f, 2, 1, true, "Water");
-        GameObject ball = Scenes.Box("Snowball", null, 20, 3, 1, 1);
+        Scenes.Box("Pool", null, -10, 0.5f, 2, 1, true, "Water");
+        GameObject ball = Scenes.Box("Snowball", null, 5, 3, 2, 2, false, "Stone");
         Rigidbody2D rb = Rb(ball);
-        ball.AddComponent<BoxCollider2D>().isTrigger = true;
+        var sensor = ball.AddComponent<BoxCollider2D>();
+        sensor.size = new Vector2(2, 2);
+        sensor.isTrigger = true;
         ball.AddComponent<Snowball>();
         Run(1);
         Assert.Equal(1, Count("Audio play rolling_stone_down"));
-        Assert.Equal(1, Count("Audio play snow_ball_impact"));
-        rs.velocity = new Vector2(5, 5);
-        rb.velocity = new Vector2(5, 0);
-        Run(2);
-        Assert.Equal(0.8f + 0.02f * (ball.transform.position.x - 20), ball.transform.localScale.x, 3);
-        Assert.Equal(1, ball.transform.localScale.x, 2);
         Heard("into_hot_water");
         Assert.Equal(19, sr.sortingOrder);
-        Assert.Equal(1, Count("Audio play rolling_stone_down"));
-        Run(2);
+        Assert.Equal(1, Count("Audio play snow_ball_impact"));
+        Walk(5);
+        RunUntil(() => ball.transform.position.x > 10);
+        Saw("Spine T-Rex: tuishitou");
+        Assert.Equal(0.8f + 0.02f * (ball.transform.position.x - 5), ball.transform.localScale.x, 3);
+        RunUntil(() => ball.transform.position.x > 22);
         Assert.Equal(1.1f, ball.transform.localScale.x, 2);
+        Scenes.Release();
+        RunUntil(() => rb.velocity.x < 0.01f, 1);
+        Assert.Equal(1, Count("Audio play rolling_stone_down"));
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
     public void StarAnimatesWhenSeenIsCollectedOnceBubblePopsFireworksPlay()
     {
-        GameObject star = Trig("Star", 14);
-        star.AddComponent<SpriteRenderer>();
-        var anim = star.AddComponent<Animator>();
-        anim.enabled = false;
-        star.AddComponent<Star>();
+        Animator Star(float x)
+        {
+            GameObject star = Trig("Star" + x, x);
+            star.AddComponent<SpriteRenderer>();
+            star.AddComponent<Star>();
+            var anim = star.AddComponent<Animator>();
+            anim.enabled = false;
+            return anim;
+        }
+        Animator onDinosaur = Star(1.5f), far = Star(14);
         var pop = Trig("Bubble", 20).AddComponent<POP>();
         (pop.pop = Scenes.Obj("BubbleSkin", pop.gameObject)).AddComponent<Animator>().enabled = false;
         var fw = Trig("Fireworks", 26).AddComponent<Fireworks>();
         fw._particle = fw.gameObject.AddComponent<ParticleSystem>();
-        Walk(5); Run(0.2f);
-        Assert.False(anim.enabled);
-        RunUntil(() => anim.enabled);
-        Assert.InRange(X, 4, 5);
-        Await("Animator Star plays StarDisappear Animation");
-        Run(1.05f);
-        Assert.True(star == null);
+        EngineLoop.Frame();
+        Saw("Animator Star1.5 plays StarDisappear Animation");
         Assert.Equal(1, Count("Audio play coin_magic"));
+        Walk(5); Run(0.2f);
+        Assert.False(far.enabled);
+        RunUntil(() => far.enabled);
+        Assert.InRange(X, 4, 5);
+        Await("Animator Star14 plays StarDisappear Animation");
+        Run(1.05f);
+        Assert.True(far == null);
+        Assert.Equal(2, Count("Audio play coin_magic"));
         RunUntil(() => fw._particle.isPlaying);
         Assert.True(pop.pop.GetComponent<Animator>().enabled);
         Assert.Equal(1, Count("Audio play big_bubble_pop"));
