@@ -1,6 +1,6 @@
 // Engine stand-in (UnityEngine): plain 2D physics. Bodies move by velocity and gravity, box colliders overlap
-// and send trigger and collision messages, a moving body is kept out of solid colliders, slowed when it rests on
-// one, and held by its hinge joint.
+// and send trigger and collision messages, a moving body is kept out of solid colliders, rolls or is slowed when it
+// rests on one, and is held by its hinge joint.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -18,7 +18,24 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime / mass;
         public void AddRelativeForce(Vector2 force) => AddForce(transform.rotation * (Vector3)force);
-        public void AddTorque(float torque) => angularVelocity += torque * Time.fixedDeltaTime / mass;
+        public void AddTorque(float torque) => angularVelocity += torque * Time.fixedDeltaTime / Inertia() * Mathf.Rad2Deg;
+
+        /// <summary>Moment of inertia of the body's collider box, or its mass when it has none.</summary>
+        internal float Inertia()
+        {
+            Collider2D c = GetComponentInChildren<Collider2D>();
+            if (c == null) return mass;
+            Rect box = c.Bounds();
+            return mass * (box.width * box.width + box.height * box.height) / 12;
+        }
+
+        /// <summary>Rolls without slipping on what it rests on: speed and spin become one; angular drag then slows the roll.</summary>
+        internal void Roll()
+        {
+            float r = GetComponentInChildren<Collider2D>().Bounds().height / 2, k = Inertia() / (mass * r * r);
+            velocity.x = (velocity.x - k * r * angularVelocity / Mathf.Rad2Deg) / (1 + k);
+            angularVelocity = -velocity.x / r * Mathf.Rad2Deg;
+        }
 
         internal void Move(float dt)
         {
@@ -131,7 +148,7 @@ namespace UnityEngine
             }
             foreach (Rigidbody2D rb in resting)
             {
-                if ((rb.constraints & RigidbodyConstraints2D.FreezeRotation) == 0) rb.velocity.x *= 1 / (1 + rb.angularDrag * dt);
+                if ((rb.constraints & RigidbodyConstraints2D.FreezeRotation) == 0) rb.Roll();
                 else rb.velocity.x -= System.Math.Sign(rb.velocity.x) * System.Math.Min(System.Math.Abs(rb.velocity.x), 0.4f * gravity.magnitude * rb.gravityScale * dt);
             }
 

@@ -302,11 +302,11 @@ public class CageTests : Game
         c.stone = Box("Stone", null, 8, 1, 2, 2, false, "Stone");
         c.stone.AddComponent<Rigidbody2D>();
         c.m_Trigger = T("StoneTrigger", -6);
-        c.door_1 = Parts(c.cageDoor_1 = T("CageDoor1", -5));
-        c.wood_1 = Parts(c.cageWood_1 = T("CageWood1", -4.5f));
-        c.wood_2 = Parts(c.cageWood_2 = T("CageWood2", -4));
-        c.door_2 = Parts(c.cageDoor_2 = T("CageDoor2", -3.5f));
-        DinosaurAI dino = c._dinosaurAI = Dino("CagedDino", c.gameObject, 0);
+        c.door_1 = Parts(c.cageDoor_1 = T("CageDoor1", 5));
+        c.wood_1 = Parts(c.cageWood_1 = T("CageWood1", 7));
+        c.wood_2 = Parts(c.cageWood_2 = T("CageWood2", 13));
+        c.door_2 = Parts(c.cageDoor_2 = T("CageDoor2", 15));
+        DinosaurAI dino = c._dinosaurAI = Dino("CagedDino", c.gameObject, 10);
         Run(0.1f);
         TouchBeside(rex.gameObject, 5);
         for (int i = 0; i < 300 && rex._ControlMode == ControlMode.PlayerControl; i++) EngineLoop.Frame();
@@ -315,7 +315,10 @@ public class CageTests : Game
         Assert.InRange(c.stone.transform.position.x, 12, 13);
         Release();
         Run(2);
+        Assert.Equal(4, Count("Audio play wood_crash_1") + Count("Audio play wood_crash_2"));
         Assert.True(c.door_1.Concat(c.door_2).All(Flying) && Flying(c.wood_1[0]) && Flying(c.wood_2[1]));
+        Assert.Equal(336, c.wood_1[1].transform.eulerAngles.z, 1);
+        Assert.Equal(14, c.wood_2[0].transform.eulerAngles.z, 1);
         Run(10);
         Assert.True(dino == null && Traced("Spine CagedDino: run"));
         Assert.Equal(ControlMode.PlayerControl, rex._ControlMode);
