@@ -40,6 +40,11 @@ public class AdButton : MonoBehaviour
                 {
                     AdView.Message = LitJson.JsonMapper.ToObject<AdMessage>(www.text);
                 }
+                else
+                {
+                    Destroy(gameObject);
+                    yield break;
+                }
             }
 
             if (AdView.Message.Type == 0)
@@ -49,7 +54,7 @@ public class AdButton : MonoBehaviour
                     case ExportType.ApplePay:
                         if (App.MgrConfig._AppID == AdView.Message.AppleList[0])
                         {
-                            appID = AdView.Message.AppleList[1];
+                            appID = AdView.Message.AppleList.Count > 1 ? AdView.Message.AppleList[1] : 0;
                         }
                         else
                         {
@@ -60,7 +65,7 @@ public class AdButton : MonoBehaviour
                     case ExportType.AmazonPaid:
                         if (App.MgrConfig._AppID == AdView.Message.AmazonList[0])
                         {
-                            appID = AdView.Message.AmazonList[1];
+                            appID = AdView.Message.AmazonList.Count > 1 ? AdView.Message.AmazonList[1] : 0;
                         }
                         else
                         {
@@ -71,7 +76,7 @@ public class AdButton : MonoBehaviour
                     case ExportType.GooglePaid:
                         if (App.MgrConfig._AppID == AdView.Message.GoogleList[0])
                         {
-                            appID = AdView.Message.GoogleList[1];
+                            appID = AdView.Message.GoogleList.Count > 1 ? AdView.Message.GoogleList[1] : 0;
                         }
                         else
                         {
@@ -82,7 +87,7 @@ public class AdButton : MonoBehaviour
                     case ExportType.HuaWeiPaid:
                         if (App.MgrConfig._AppID == AdView.Message.HuaWeiList[0])
                         {
-                            appID = AdView.Message.HuaWeiList[1];
+                            appID = AdView.Message.HuaWeiList.Count > 1 ? AdView.Message.HuaWeiList[1] : 0;
                         }
                         else
                         {
@@ -146,7 +151,8 @@ public class AdButton : MonoBehaviour
                     }
                 }
 
-                if (AdView._MaxNum != 0)
+                AdView.RandomList = new List<int>();
+                if (AdView._MaxNum != 0 && randomList.Count > 0)
                 {
                     while (randomList.Count > AdView._MaxNum)
                     {

@@ -226,6 +226,22 @@ public class ScreenTests : Game
         Application.internetReachability = NetworkReachability.NotReachable;
         Load("title");
         Assert.Null(Find("Ad"));
+
+        string root = AdServer.Root;
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        AdServer.Root = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            AdView.Message = null;
+            Load("title");
+            Run(0.3f);
+            Assert.Null(Find("Ad"));
+        }
+        finally
+        {
+            Directory.Delete(AdServer.Root);
+            AdServer.Root = root;
+        }
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -282,6 +298,11 @@ public class ScreenTests : Game
             string[] names = AdView.RandomList.Select(i => i == 2 ? "AppTwo" : "AppThree").ToArray();
             Assert.EndsWith(names[0] + "_Button_En.png", Find("AdPicture").GetComponent<UITexture>().mainTexture.name);
             Assert.Equal(names.Select(n => n + "_Big_En.jpg"), view._MoveView.GetComponentsInChildren<AdItem>().Select(i => i.GetComponent<UITexture>().mainTexture.name.Split('/').Last()));
+
+            File.WriteAllText(cfg, File.ReadAllText(cfg).Replace("\"GoogleMaxNum\": 2", "\"GoogleMaxNum\": 0"));
+            view = OpenAdList();
+            Assert.Empty(view._MoveView.GetComponentsInChildren<AdItem>());
+            Assert.Null(Find("AdPicture").GetComponent<UITexture>().mainTexture);
         }
         finally
         {
