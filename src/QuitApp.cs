@@ -14,7 +14,7 @@ public class QuitApp : MonoBehaviour
 
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (_BackType == BackType.Quit)
             {

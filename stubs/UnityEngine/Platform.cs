@@ -34,11 +34,12 @@ namespace UnityEngine
         static bool s_Pressed, s_Released, s_Down, s_Up;
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
-        static bool s_KeyDown;
+        static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get; private set; }
-        public static bool anyKeyDown => s_Down || s_KeyDown;
+        public static bool anyKeyDown => s_Down || s_KeysDown.Count > 0;
         public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
         public static bool GetMouseButtonDown(int button) => s_Down;
         public static bool GetMouseButtonUp(int button) => s_Up;
 
@@ -55,9 +56,9 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             s_Down = s_Pressed; s_Up = s_Released; s_Pressed = s_Released = false;
-            s_KeyDown = s_KeysPressed.Count > 0; s_KeysPressed.Clear();
+            s_KeysDown.Clear(); s_KeysDown.UnionWith(s_KeysPressed); s_KeysPressed.Clear();
         }
-        internal static void Clear() { s_Pressed = s_Released = s_Down = s_Up = s_KeyDown = false; s_Keys.Clear(); s_KeysPressed.Clear(); }
+        internal static void Clear() { s_Pressed = s_Released = s_Down = s_Up = false; s_Keys.Clear(); s_KeysPressed.Clear(); s_KeysDown.Clear(); }
     }
 
     public class Camera : Behaviour

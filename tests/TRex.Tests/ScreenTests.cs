@@ -179,7 +179,9 @@ public class ScreenTests : Game
     public void BackKeyLoadsTitleFromLevelAndQuitsFromTitle()
     {
         Load("e_03");
-        Key(KeyCode.Escape);
+        Input.Key(KeyCode.Escape, true);
+        Frames(0.1f);
+        Input.Key(KeyCode.Escape, false);
         EngineLoop.Frame();
         Assert.Equal("title", Scene);
         Assert.False(Application.quitRequested);
