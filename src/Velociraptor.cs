@@ -89,6 +89,7 @@ public class Velociraptor : MonoBehaviour
                 {
                     // The state changes before the coroutine starts, so the next physics step does
                     // not start it a second time.
+                    GetComponent<Rigidbody2D>().velocity = new Vector2(0, GetComponent<Rigidbody2D>().velocity.y);
                     _VctState = VctState.Smell;
                     StartCoroutine(VctSmell());
                 }
@@ -103,6 +104,7 @@ public class Velociraptor : MonoBehaviour
                 }
                 else
                 {
+                    GetComponent<Rigidbody2D>().velocity = new Vector2(0, GetComponent<Rigidbody2D>().velocity.y);
                     _VctState = VctState.Bellow;
                     StartCoroutine(VctBellow());
                 }

@@ -147,9 +147,11 @@ public class PropTests : Game
         float x = X;
         Assert.False(follow.isFollow);
         Await("Spine Raptor: ditouwen");
+        Run(1);
+        Assert.Equal(25, v.transform.position.x, 0.2f);
         Await("Audio play raptor_roar");
+        Assert.Equal(18.5f, v.transform.position.x, 0.2f);
         Assert.Equal(x, X);
-        Assert.InRange(v.transform.position.x - x, 4, 9);
         Await("Spine T-Rex: zhandouhoujiao");
         RunUntil(() => rv.velocity.x > 0);
         Heard("tyrannosaurus_roar_1");
