@@ -49,6 +49,7 @@ public class Logo : MonoBehaviour {
         InvokeRepeating("StepVoice", 2.5f, 0.5f);
         yield return new WaitForSeconds(4.5f);
         CancelInvoke("StepVoice");
+        m_Click = true;
         App.MgrLevel.Load("title", 0f, LoadType.StreamAsync);
     }
 

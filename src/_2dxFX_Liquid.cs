@@ -64,6 +64,7 @@ public class _2dxFX_Liquid : MonoBehaviour {
 			tempMaterial.hideFlags=HideFlags.None;
 			GetComponent<Renderer>().sharedMaterial=tempMaterial;
 			ShaderChange=0;
+			ActiveChange=true;
 		}
 	//Update the values of the temp material
 		if(ActiveChange){
