@@ -26,10 +26,10 @@ public class ScreenTests : Game
         Frames(0.02f);
     }
 
-    void Key(KeyCode k)
+    void Key(KeyCode k, float hold = 0.02f)
     {
         Input.Key(k, true);
-        Frames(0.02f);
+        Frames(hold);
         Input.Key(k, false);
     }
 
@@ -179,9 +179,7 @@ public class ScreenTests : Game
     public void BackKeyLoadsTitleFromLevelAndQuitsFromTitle()
     {
         Load("e_03");
-        Input.Key(KeyCode.Escape, true);
-        Frames(0.1f);
-        Input.Key(KeyCode.Escape, false);
+        Key(KeyCode.Escape, 0.1f);
         EngineLoop.Frame();
         Assert.Equal("title", Scene);
         Assert.False(Application.quitRequested);
